@@ -1,4 +1,4 @@
-// The start: plays the script host's part on the stand-in in stubs/, and no more.
+// The start: plays the script host's part on the stand-in in stubs/.
 using System;
 using GTA;
 using GTA.Math;

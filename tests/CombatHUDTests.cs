@@ -35,8 +35,9 @@ public class CombatHUDTests
     }
 
     [Fact]
-    public void PedThatDiesGetsOneRisingFadingReward()
+    public void PedThePlayerKillsGetsOneRisingFadingReward()
     {
+        new Ped(ahead).Shoot(new Ped(ahead), 100);
         player.Shoot(new Ped(ahead), 100);
         UIText first = Frames(2).Single();
         UIText later = Frames(10).Single();

@@ -69,7 +69,8 @@ public class GTAV_CombatHUD : Script
                 bool isOnScreen;
 
                 activeHUDText[i].UpdateStatus(out isOnScreen);
-                deadPeds.Add(activeHUDText[i].Ped);
+                if (!deadPeds.Contains(activeHUDText[i].Ped))
+                    deadPeds.Add(activeHUDText[i].Ped);
                 if (!isOnScreen)
                     activeHUDText.RemoveAt(i);
             }
@@ -92,7 +93,7 @@ public class GTAV_CombatHUD : Script
                 continue;
             }
 
-            if ((ped.IsDead || ped.GetKiller() == Game.Player.Character) && !activeHUDText.Any(item => item.Ped.Handle == ped.Handle))
+            if ((ped.IsDead && ped.GetKiller() == Game.Player.Character) && !activeHUDText.Any(item => item.Ped.Handle == ped.Handle))
             {
                 if (!localPedsLastPos.Any(item => item.Key.Handle == ped.Handle))
                     localPedsLastPos.Add(new KeyValuePair<Ped, Vector3>(ped, ped.Position));
